@@ -93,6 +93,7 @@ namespace PelveRix
             BlueToothAppCheck = new System.Timers.Timer();
             BlueToothAppCheck.Elapsed += new ElapsedEventHandler(BlueToothAppCheck_Elapsed);
             BlueToothAppCheck.Interval = 3000.0;
+            BlueToothAppCheck.Enabled = true;
         }
 
         /// <summary>
