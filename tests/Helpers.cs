@@ -11,7 +11,7 @@ namespace Tests
     /// <summary>The program's database, through the same provider as the program.</summary>
     static class Db
     {
-        public static void Exec(string sql, params object[] values)
+        static T With<T>(string sql, object[] values, Func<OleDbCommand, T> use)
         {
             OleDbConnection conn = new OleDbConnection(SysLib.ConnStr());
             conn.Open();
@@ -22,7 +22,7 @@ namespace Tests
                 {
                     command.Parameters.AddWithValue("@p", value);
                 }
-                command.ExecuteNonQuery();
+                return use(command);
             }
             finally
             {
@@ -30,25 +30,19 @@ namespace Tests
             }
         }
 
+        public static void Exec(string sql, params object[] values)
+        {
+            With(sql, values, command => command.ExecuteNonQuery());
+        }
+
         public static DataTable Rows(string sql, params object[] values)
         {
-            OleDbConnection conn = new OleDbConnection(SysLib.ConnStr());
-            conn.Open();
-            try
+            return With(sql, values, command =>
             {
-                OleDbCommand command = new OleDbCommand { Connection = conn, CommandText = sql };
-                foreach (object value in values)
-                {
-                    command.Parameters.AddWithValue("@p", value);
-                }
                 DataTable table = new DataTable();
                 new OleDbDataAdapter(command).Fill(table);
                 return table;
-            }
-            finally
-            {
-                conn.Close();
-            }
+            });
         }
 
         public static string[] Column(string sql, params object[] values)
