@@ -55,6 +55,8 @@ namespace System.ServiceProcess
             {
                 throw new InvalidOperationException("An instance of the service " + name + " is already running.");
             }
+            // A lock file left by a service process that died keeps mono-service from starting.
+            File.Delete(LockFile);
             string program = name == "DorlerexBlueTooth" ? "PelveRix.exe" : name + ".exe";
             ProcessStartInfo start = new ProcessStartInfo("mono-service",
                 "-l:\"" + LockFile + "\" -d:\"" + Folder + "\" -n:" + name + " \"" + Path.Combine(Folder, program) + "\" " + string.Join(" ", args));

@@ -59,10 +59,10 @@ namespace Tests
         }
 
         /// <summary>A local campaign; returns its id.</summary>
-        public static string Campaign(string title, string media, string method = "once", string day = "30", string min = "10", int web = 0)
+        public static string Campaign(string title, string media, string method = "once", string day = "30", string min = "10", int web = 0, int endDays = 7)
         {
             Exec("insert into Campaign (tx_title, tx_mediaPath, tx_method, tm_start, tm_end, th_start, th_end, in_day, in_min, in_web) values (?,?,?,?,?,?,?,?,?,?)",
-                title, media, method, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"), "09:00:00", "18:00:00", day, min, web);
+                title, media, method, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), DateTime.Today.AddDays(endDays).ToString("yyyy-MM-dd"), "09:00:00", "18:00:00", day, min, web);
             return Column("select max(in_cid) from Campaign")[0];
         }
 
@@ -105,18 +105,29 @@ namespace Tests
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
+        }
+
+        static FieldInfo Field(object target, string field)
+        {
+            Type type = target.GetType();
+            while (type.GetField(field, Flags) == null)
+            {
+                type = type.BaseType;
+            }
+            return type.GetField(field, Flags);
         }
 
         public static void Set(object target, string field, object value)
         {
-            target.GetType().GetField(field, Flags).SetValue(target, value);
+            Field(target, field).SetValue(target, value);
         }
 
         public static T Get<T>(object target, string field)
         {
-            return (T)target.GetType().GetField(field, Flags).GetValue(target);
+            return (T)Field(target, field).GetValue(target);
         }
     }
 }

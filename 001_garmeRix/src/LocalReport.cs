@@ -71,6 +71,7 @@ namespace garmeRix
             cmnd.Connection = Conn;
             cmnd.CommandText = SQLString;
             cmnd.CommandType = System.Data.CommandType.Text;
+            PrepareSendList(cmnd);
 
             DataSet dsData = new DataSet();
             System.Data.OleDb.OleDbDataAdapter adapter = new System.Data.OleDb.OleDbDataAdapter(cmnd);
@@ -86,6 +87,13 @@ namespace garmeRix
             //強迫關閉連線 
             Conn.Close();
 
+        }
+
+        /// <summary>
+        /// Lets a report over other campaigns change the list's query.
+        /// </summary>
+        protected virtual void PrepareSendList(System.Data.OleDb.OleDbCommand cmnd)
+        {
         }
 
         /// <summary>

@@ -60,7 +60,8 @@ namespace garmeRix
             {
                 
                 minimum_ToolStripMenuItem.Checked = true;
-                HideMainForm();
+                // Hidden once the form has been shown: a form hidden during its own Load is shown anyway.
+                BeginInvoke(new MethodInvoker(HideMainForm));
 
             }
 
@@ -103,10 +104,10 @@ namespace garmeRix
         private void DefaultButton_Click(object sender, EventArgs e)
         {
             TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign.ToString();
-            StartdateTimePicker.Text = System.DateTime.Now.ToShortDateString();
-            StartTimePicker.Text = garmeRix.Properties.Settings.Default.StoreStartTime.ToShortTimeString();
-            EnddateTimePicker.Text = System.DateTime.Now.AddDays(7).ToShortDateString();
-            EndTimePicker.Text = garmeRix.Properties.Settings.Default.StoreEndTime.ToShortTimeString();
+            StartdateTimePicker.Value = System.DateTime.Now.Date;
+            StartTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartTime;
+            EnddateTimePicker.Value = System.DateTime.Now.AddDays(7).Date;
+            EndTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEndTime;
             RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
             if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "once")
             {
@@ -173,10 +174,10 @@ namespace garmeRix
                 
                 CampaignID = StoreInfo.CampaignID;
                 TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign.ToString();
-                StartdateTimePicker.Text = garmeRix.Properties.Settings.Default.StoreStartDate.ToShortDateString();
-                StartTimePicker.Text = garmeRix.Properties.Settings.Default.StoreStartTime.ToShortTimeString();
-                EnddateTimePicker.Text = garmeRix.Properties.Settings.Default.StoreEnddate.ToShortDateString();
-                EndTimePicker.Text = garmeRix.Properties.Settings.Default.StoreEndTime.ToShortTimeString();
+                StartdateTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartDate.Date;
+                StartTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartTime;
+                EnddateTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEnddate.Date;
+                EndTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEndTime;
 
                 RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
                 if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "once")
@@ -1072,11 +1073,11 @@ namespace garmeRix
         {
 
             TitletextBox.Text = "";
-            StartdateTimePicker.Text = System.DateTime.Now.ToString();
-            StartTimePicker.Text = "09:00:00";
+            StartdateTimePicker.Value = System.DateTime.Now;
+            StartTimePicker.Value = System.DateTime.Today.AddHours(9);
 
-            EnddateTimePicker.Text = System.DateTime.Now.AddDays(30).ToString();
-            EndTimePicker.Text = "18:00:00";
+            EnddateTimePicker.Value = System.DateTime.Now.AddDays(30);
+            EndTimePicker.Value = System.DateTime.Today.AddHours(18);
 
             RepeatDaytextBox.Text = "";
             OnceradioButton.Checked = true;
@@ -1195,10 +1196,10 @@ namespace garmeRix
 
                         TitletextBox.Text = DBResource["tx_title"].ToString(); ;
 
-                        StartdateTimePicker.Text = Convert.ToDateTime(DBResource["tm_start"]).ToShortDateString();
-                        StartTimePicker.Text = Convert.ToDateTime(DBResource["th_start"]).ToShortTimeString();
-                        EnddateTimePicker.Text = Convert.ToDateTime(DBResource["tm_end"]).ToShortDateString();
-                        EndTimePicker.Text = Convert.ToDateTime(DBResource["th_end"]).ToShortTimeString();
+                        StartdateTimePicker.Value = Convert.ToDateTime(DBResource["tm_start"]).Date;
+                        StartTimePicker.Value = Convert.ToDateTime(DBResource["th_start"]);
+                        EnddateTimePicker.Value = Convert.ToDateTime(DBResource["tm_end"]).Date;
+                        EndTimePicker.Value = Convert.ToDateTime(DBResource["th_end"]);
 
                         RepeatMintextBox.Text = DBResource["in_min"].ToString();
                         RepeatDaytextBox.Text = DBResource["in_day"].ToString();
