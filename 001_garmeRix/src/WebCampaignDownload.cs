@@ -37,7 +37,7 @@ namespace garmeRix
         /// The download runs synchronously inside Load, so the form is shown only after every
         /// campaign and file has been processed.
         /// </summary>
-        private void WebCampaignBownload_Load(object sender, System.EventArgs e)
+        protected virtual void WebCampaignBownload_Load(object sender, System.EventArgs e)
         {
             Control.CheckForIllegalCrossThreadCalls = false;
 
@@ -252,7 +252,7 @@ namespace garmeRix
             ShowStatus("連線完成，請關閉視窗");
             this.Focus();
         }
-        private void ShowStatus(string message)
+        protected void ShowStatus(string message)
         {
             lb_ShowStatus.Items.Add(message);        
         }

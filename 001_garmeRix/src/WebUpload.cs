@@ -9,19 +9,16 @@ using System.Windows.Forms;
 namespace garmeRix
 {
     /// <summary>
-    /// 網路代發結果上傳
+    /// 網路代發結果上傳: the download dialog's status list, over the upload.
     /// </summary>
-    public class WebUpload : System.Windows.Forms.Form
+    public class WebUpload : WebCampaignDownload
     {
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.ListBox lb_ShowStatus;
-
         string ConnStr = BlueToothClassLibrary.SysLib.ConnStr();
 
         public WebUpload()
         {
-            InitializeComponent();
+            this.Name = "WebUpload";
+            this.Text = "網路代發結果上傳";
         }
 
         /// <summary>The vendor site's upload address (appSetting UploadWebCampaignUrl).</summary>
@@ -30,7 +27,7 @@ namespace garmeRix
             get { return ConfigurationManager.AppSettings["UploadWebCampaignUrl"] ?? "http://www.vendor.example/bluetooth/UploadWebCampaign.aspx"; }
         }
 
-        private void WebUpload_Load(object sender, System.EventArgs e)
+        protected override void WebCampaignBownload_Load(object sender, System.EventArgs e)
         {
             SendDataToServer();
         }
@@ -41,7 +38,6 @@ namespace garmeRix
         /// </summary>
         public void SendDataToServer()
         {
-            lb_ShowStatus.Items.Clear();
             try
             {
                 DataTable campaigns = new DataTable();
@@ -87,70 +83,6 @@ namespace garmeRix
             }
 
             ShowStatus("連線完成，請關閉視窗");
-        }
-
-        private void ShowStatus(string message)
-        {
-            lb_ShowStatus.Items.Add(message);
-        }
-
-        private void button1_Click(object sender, System.EventArgs e)
-        {
-            this.DialogResult = System.Windows.Forms.DialogResult.OK;
-        }
-
-        private void InitializeComponent()
-        {
-            this.label1 = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
-            this.lb_ShowStatus = new System.Windows.Forms.ListBox();
-            this.SuspendLayout();
-            // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("新細明體", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.label1.Location = new System.Drawing.Point(12, 9);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(88, 16);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "連線狀態：";
-            // 
-            // button1
-            // 
-            this.button1.Location = new System.Drawing.Point(110, 126);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 2;
-            this.button1.Text = "關閉";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
-            // 
-            // lb_ShowStatus
-            // 
-            this.lb_ShowStatus.FormattingEnabled = true;
-            this.lb_ShowStatus.ItemHeight = 12;
-            this.lb_ShowStatus.Location = new System.Drawing.Point(14, 28);
-            this.lb_ShowStatus.Name = "lb_ShowStatus";
-            this.lb_ShowStatus.Size = new System.Drawing.Size(267, 88);
-            this.lb_ShowStatus.TabIndex = 3;
-            // 
-            // WebUpload
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(294, 160);
-            this.Controls.Add(this.lb_ShowStatus);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.label1);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "WebUpload";
-            this.Text = "網路代發結果上傳";
-            this.Load += new System.EventHandler(this.WebUpload_Load);
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
     }
 }
