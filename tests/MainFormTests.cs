@@ -11,13 +11,14 @@ using Settings = garmeRix.Properties.Settings;
 
 namespace Tests
 {
-    /// <summary>The desktop program's jobs, through MainForm as Program starts it, with handlers called as a click calls them.</summary>
-    public class MainFormTests : IDisposable
+    /// <summary>Runs MainForm as Program starts it, and calls its handlers as a click calls them.</summary>
+    public abstract class ProgramTests : IDisposable
     {
-        const string ShopRadio = "radio,0010C6A1B2C3,ShopRadio,Microsoft";
-        MainForm form;
+        protected const string ShopRadio = "radio,0010C6A1B2C3,ShopRadio,Microsoft";
+        protected MainForm form;
+        protected readonly string media = Path.Combine(Radio.Folder, "clip.3gp");
 
-        public MainFormTests()
+        protected ProgramTests()
         {
             Db.Clear();
             Radio.Write(ShopRadio);
@@ -29,7 +30,7 @@ namespace Tests
             Settings.Default.Save();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Ui.Dialog = null;
             new ServiceController("DorlerexBlueTooth").WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
@@ -39,7 +40,7 @@ namespace Tests
             }
         }
 
-        MainForm Open()
+        protected MainForm Open()
         {
             form = Ui.Run(() =>
             {
@@ -50,29 +51,27 @@ namespace Tests
             return form;
         }
 
-        T Get<T>(string field)
+        protected T Get<T>(string field)
         {
             return Ui.Run(() => Private.Get<T>(form, field));
         }
 
-        void Click(string handler)
+        protected void Click(string handler)
         {
             Ui.Run(() => Private.Call(form, handler, form, EventArgs.Empty));
         }
 
-        readonly string media = Path.Combine(Radio.Folder, "clip.3gp");
-
-        string[] Status()
+        protected string[] Status()
         {
             return Ui.Run(() => Get<ListBox>("StatuslistBox").Items.Cast<object>().Select(i => i.ToString()).ToArray());
         }
 
-        bool Idle()
+        protected bool Idle()
         {
             return Get<Button>("bt_SendStart").Enabled && !Get<bool>("ExecSendStatus");
         }
 
-        void Select(string list, string text)
+        protected void Select(string list, string text)
         {
             Ui.Run(() =>
             {
@@ -83,13 +82,13 @@ namespace Tests
             });
         }
 
-        void Mouse(string handler, string list, MouseButtons button)
+        protected void Mouse(string handler, string list, MouseButtons button)
         {
             Ui.Run(() => Private.Call(form, handler, Get<ListView>(list), new MouseEventArgs(button, 1, 5, 5, 0)));
         }
 
         /// <summary>Opens a dialog by its menu handler and reads it with the given function before closing it.</summary>
-        T Dialog<T>(string handler, Func<Form, T> read) where T : class
+        protected T Dialog<T>(string handler, Func<Form, T> read) where T : class
         {
             T seen = null;
             Ui.Dialog = dialog =>
@@ -107,11 +106,16 @@ namespace Tests
             return seen;
         }
 
-        static string[] Cells(Form dialog, string grid, string column)
+        protected static string[] Cells(Form dialog, string grid, string column)
         {
             return Private.Get<DataGridView>(dialog, grid).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value.ToString()).ToArray();
         }
 
+    }
+
+    /// <summary>The desktop program's jobs, through MainForm as Program starts it.</summary>
+    public class MainFormTests : ProgramTests
+    {
         [Fact]
         public void StartShowsTheNewestLocalCampaignAndTheLists()
         {

@@ -215,6 +215,7 @@ namespace garmeRix
             WebCampaignDownload WCD = new WebCampaignDownload();
             WCD.StartPosition = FormStartPosition.CenterParent;
             WCD.ShowDialog();
+            showCampaign(1);
         }
         private void WebReportToolStripMenuItem_Click(object sender, EventArgs e)
         {
