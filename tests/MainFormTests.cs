@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.ServiceProcess;
+using System.Threading;
 using System.Windows.Forms;
 using garmeRix;
 using Xunit;
@@ -16,6 +17,7 @@ namespace Tests
     {
         protected const string ShopRadio = "radio,0010C6A1B2C3,ShopRadio,Microsoft";
         protected MainForm form;
+        private Thread loop;
         protected readonly string media = Path.Combine(Radio.Folder, "clip.3gp");
 
         protected ProgramTests()
@@ -34,7 +36,12 @@ namespace Tests
         {
             Ui.Dialog = null;
             new ServiceController("DorlerexBlueTooth").WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
-            if (form != null)
+            if (loop != null)
+            {
+                form.Invoke((MethodInvoker)form.Close);
+                loop.Join();
+            }
+            else if (form != null)
             {
                 Ui.Run(() => form.Dispose());
             }
@@ -49,6 +56,22 @@ namespace Tests
                 return main;
             });
             return form;
+        }
+
+        /// <summary>Runs MainForm as Program.Main does, with Application.Run on a thread of its own; returns after Load.</summary>
+        protected void Run()
+        {
+            ManualResetEvent loaded = new ManualResetEvent(false);
+            loop = new Thread(() =>
+            {
+                form = new MainForm();
+                form.Load += (s, e) => loaded.Set();
+                Application.Run(form);
+            });
+            loop.SetApartmentState(ApartmentState.STA);
+            loop.IsBackground = true;
+            loop.Start();
+            loaded.WaitOne();
         }
 
         protected T Get<T>(string field)
@@ -85,6 +108,13 @@ namespace Tests
         protected void Mouse(string handler, string list, MouseButtons button)
         {
             Ui.Run(() => Private.Call(form, handler, Get<ListView>(list), new MouseEventArgs(button, 1, 5, 5, 0)));
+        }
+
+        /// <summary>A right-click on the list opens its menu; then the menu's item is clicked.</summary>
+        protected void RightClick(string handler, string list, string item)
+        {
+            Mouse(handler, list, MouseButtons.Right);
+            Ui.Run(() => Get<ToolStripMenuItem>(item).PerformClick());
         }
 
         /// <summary>Opens a dialog by its menu handler and reads it with the given function before closing it.</summary>
@@ -178,11 +208,13 @@ namespace Tests
             Settings.Default.AutoSend = 1;
             Settings.Default.FormMinimum = 1;
             Settings.Default.Save();
-            Open();
-            Assert.False(Ui.Run(() => form.Visible));
-            Assert.True(Ui.Run(() => Get<NotifyIcon>("notifyIcon2").Visible));
-            Assert.Contains("重新啟動藍芽SmsgoBlueTooth服務完成", Status());
+            Run();
+            Assert.True(Ui.WaitFor(() => !form.Visible && Get<NotifyIcon>("notifyIcon2").Visible));
             Assert.True(Ui.WaitFor(Idle));
+            Assert.Single(Status(), "重新啟動藍芽SmsgoBlueTooth服務完成");
+            form.Invoke((MethodInvoker)(() => Private.Get<ToolStripMenuItem>(form, "icon_displayform").PerformClick()));
+            Thread.Sleep(2000);
+            Assert.True(form.Invoke((Func<bool>)(() => form.Visible && !Private.Get<NotifyIcon>(form, "notifyIcon2").Visible)) is true);
         }
 
         [Fact]
@@ -264,10 +296,10 @@ namespace Tests
             Mouse("CampaignlistView_MouseUp", "CampaignlistView", MouseButtons.Left);
             Assert.Equal("Older", Get<TextBox>("TitletextBox").Text);
             Select("CampaignlistView", "Newest");
-            Click("LoadtoolStripMenuItem2_Click");
+            RightClick("CampaignlistView_MouseUp", "CampaignlistView", "LoadtoolStripMenuItem2");
             Assert.Equal("Newest", Get<TextBox>("TitletextBox").Text);
             Select("CampaignlistView", "Older");
-            Click("removetoolStripMenuItem4_Click");
+            RightClick("CampaignlistView_MouseUp", "CampaignlistView", "removetoolStripMenuItem4");
             Assert.Equal(new[] { "確定刪除此標題嗎?相關紀錄亦將一併刪除" }, Ui.Messages);
             Assert.Equal(new[] { "Newest" }, Db.Column("select tx_title from Campaign"));
             Assert.Empty(Db.Column("select SentID from BeamResult"));
@@ -282,7 +314,7 @@ namespace Tests
             Open();
             Ui.Run(() => Private.Set(form, "ExecSendStatus", true));
             Select("CampaignlistView", "Promo");
-            Click("removetoolStripMenuItem4_Click");
+            RightClick("CampaignlistView_MouseUp", "CampaignlistView", "removetoolStripMenuItem4");
             Assert.Equal(new[] { "請先停止發送再進行刪除！" }, Ui.Messages);
             Assert.Single(Db.Column("select in_cid from Campaign"));
         }
@@ -420,7 +452,7 @@ namespace Tests
             Open();
             Ui.Run(() => Private.Call(form, "AddDeviceItem", "AABBCC000001", "Alice", "CellPhone.BMP"));
             Select("DevicelistView", "Alice");
-            Click("insertIntoIgnoreListToolStripMenuItem_Click");
+            RightClick("DevicelistView_MouseUp", "DevicelistView", "insertIntoIgnoreListToolStripMenuItem");
             Assert.Equal(new[] { "Alice" }, Db.Column("select devicename from IgnoreList where devicemac = ?", "AABBCC000001"));
             Assert.Equal("AABBCC000001", Ui.Run(() => Get<ListView>("IgnoreListView").Items[0].Text));
             Ui.Run(() => Get<TabControl>("AlltabControl").SelectedTab = Get<TabPage>("IgnoretabPage"));
@@ -469,7 +501,9 @@ namespace Tests
         public void AboutShowsTheNameAndVersion()
         {
             Open();
-            string[] about = Dialog("aboutToolStripMenuItem2_Click", dialog => dialog.Controls.Cast<Control>().Select(c => c.Text).ToArray());
+            // The labels tall enough for a line of their text: Mono draws nothing in a lower one.
+            string[] about = Dialog("aboutToolStripMenuItem2_Click", dialog => dialog.Controls.OfType<Label>()
+                .Where(l => l.Height >= TextRenderer.MeasureText(l.Text, l.Font).Height).Select(l => l.Text).ToArray());
             Assert.Contains("藍芽行銷系統", about);
             Assert.Contains("版本 1.0.0.0", about);
         }
@@ -491,7 +525,7 @@ namespace Tests
             Click("contentToolStripMenuItem_Click");
             for (int i = 0; i < 50 && !File.Exists(opened); i++)
             {
-                System.Threading.Thread.Sleep(100);
+                Thread.Sleep(100);
             }
             Assert.Equal("http://www.vendor.example/bluetooth/content.aspx?version=1.0.0.0", File.ReadAllText(opened).Trim());
         }

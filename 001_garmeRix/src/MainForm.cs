@@ -34,6 +34,8 @@ namespace garmeRix
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again each time ShowInTaskbar re-creates the window: start up once.
+            this.Load -= MainForm_Load;
             // The logo dialog is modal, so startup work begins only after it closes.
             LogoForm LF = new LogoForm();
             LF.ShowDialog();
@@ -358,8 +360,6 @@ namespace garmeRix
                 contextMenuStrip1.Hide();
                 return;
             }
-
-            contextMenuStrip1.Show();
         }
         private void contextMenuStrip2_Opening(object sender, CancelEventArgs e)
         {
@@ -368,8 +368,6 @@ namespace garmeRix
                 contextMenuStrip2.Hide();
                 return;
             }
-
-            contextMenuStrip2.Show();
         }
         private void RemoveIgnoreToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1590,8 +1588,8 @@ namespace garmeRix
         {
             try
             {
-                this.Hide();
                 this.ShowInTaskbar = false;
+                this.Hide();
                 notifyIcon2.Visible = true;
                 // The balloon shows for 3000 ms when the form goes to the tray.
                 notifyIcon2.ShowBalloonTip(3000);
