@@ -152,19 +152,54 @@ namespace Tests
         }
 
         [Fact]
+        public void StopEndsTheSendLoopWithNoPhoneInRange()
+        {
+            Radio.Write("radio,0010C6A1B2C3,ShopRadio,Microsoft");
+            BTService service = ServiceFor(Db.Campaign("Promo", media));
+            Thread send = new Thread(() => Private.Call(service, "SendMainProc")) { IsBackground = true };
+            Private.Set(service, "SendThread", send);
+            send.Start();
+            Thread.Sleep(1000);
+            Thread stop = new Thread(() => Private.Call(service, "AbortAllThread")) { IsBackground = true };
+            stop.Start();
+            Assert.True(stop.Join(TimeSpan.FromSeconds(30)));
+        }
+
+        /// <summary>One worker, dispatched as the send loop dispatches it: queued and counted.</summary>
+        static void RunWorker(BTService service, string mac)
+        {
+            Db.Exec("insert into BeamProcessQ (devicemac, in_cid) values (?, ?)", mac, Private.Get<string>(service, "CampaignID"));
+            Private.Set(service, "sendCount", 1);
+            string now = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+            Thread worker = new Thread(() => Private.Call(service, "OneFileThreadSendingSUB"));
+            worker.Name = string.Join(Boundary, mac, "Gone", "CellPhone", "obex", now, now, "0");
+            worker.Start();
+            worker.Join();
+        }
+
+        [Fact]
         public void PhoneOutOfRangeIsRecordedAsRefused()
         {
             Radio.Write("radio,0010C6A1B2C3,ShopRadio,Microsoft");
             string cid = Db.Campaign("Promo", media);
-            BTService service = ServiceFor(cid);
-            Db.Exec("insert into BeamProcessQ (devicemac, in_cid) values (?, ?)", "AABBCC000009", cid);
-            string now = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-            Thread worker = new Thread(() => Private.Call(service, "OneFileThreadSendingSUB"));
-            worker.Name = string.Join(Boundary, "AABBCC000009", "Gone", "CellPhone", "obex", now, now, "0");
-            worker.Start();
-            worker.Join();
+            RunWorker(ServiceFor(cid), "AABBCC000009");
             Assert.Equal(new[] { "Refused" }, Results(cid));
             Assert.Empty(Db.Column("select devicemac from BeamProcessQ"));
+        }
+
+        [Fact]
+        public void WorkerThatCannotReadTheMediaFreesItsSlotAndQueueRow()
+        {
+            BTService missing = ServiceFor(Db.Campaign("Promo", Path.Combine(Radio.Folder, "gone.3gp")));
+            RunWorker(missing, "AABBCC000001");
+            BTService locked = ServiceFor(Db.Campaign("Promo", media));
+            using (new FileStream(media, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                RunWorker(locked, "AABBCC000001");
+            }
+            Assert.Empty(Db.Column("select devicemac from BeamProcessQ"));
+            Assert.Equal(0, Private.Get<int>(missing, "sendCount"));
+            Assert.Equal(0, Private.Get<int>(locked, "sendCount"));
         }
 
         static bool Skipped(string cid, string mac = "AABBCC000001")

@@ -761,6 +761,10 @@ namespace PelveRix
                 // here.
                 return resultok;
             }
+            finally
+            {
+                conn.Close();
+            }
 
 
         }
@@ -920,9 +924,10 @@ namespace PelveRix
         {
             if (SendThread != null)
             {
-                // The outer loop of SendMainProc reads _shouldStop to end its inquiries.
+                // The outer loop of SendMainProc reads _shouldStop to end its inquiries. Its inner
+                // search and wait loops don't, so a loop still running after 10 s is aborted.
                 _shouldStop = true;
-                SendThread.Join();
+                SendThread.Join(10000);
                 SendThread.Abort();
             }
 
@@ -988,6 +993,11 @@ namespace PelveRix
                     catch (Exception er)
                     {
                         SetStatusText(er.GetType().ToString() + ": " + er.Message + "開始檔案失敗，可能原因：檔案不存在或是其他程式使用中");
+                        lock (thisLock)
+                        {
+                            sendCount--;
+                        }
+                        DeleteProcessQ(arrDevice[0]);
                         return;
                     }
                     Uri uri;
@@ -1019,6 +1029,7 @@ namespace PelveRix
                                 sendCount--;
                             }
                             DeleteProcessQ(arrDevice[0]);
+                            response.Close();
                             return;
                         }
                         else if (response.StatusCode == ObexStatusCode.BadRequest || response.StatusCode == (ObexStatusCode.BadRequest | ObexStatusCode.Final))
@@ -1033,6 +1044,7 @@ namespace PelveRix
                                 sendCount--;
                             }
                             DeleteProcessQ(arrDevice[0]);
+                            response.Close();
                             return;
                         }
                         else if (response.StatusCode == ObexStatusCode.RequestTimeout || response.StatusCode == (ObexStatusCode.RequestTimeout | ObexStatusCode.Final))
@@ -1047,6 +1059,7 @@ namespace PelveRix
                                 sendCount--;
                             }
                             DeleteProcessQ(arrDevice[0]);
+                            response.Close();
                             return;
                         }
                         else if (response.StatusCode == ObexStatusCode.OK || response.StatusCode == (ObexStatusCode.OK | ObexStatusCode.Final))
@@ -1076,6 +1089,7 @@ namespace PelveRix
                                 sendCount--;
                             }
                             DeleteProcessQ(arrDevice[0]);
+                            response.Close();
                             return;
                         }
 
@@ -1122,6 +1136,11 @@ namespace PelveRix
                 else
                 {
                     SetStatusText(fileName + "檔案不存在");
+                    lock (thisLock)
+                    {
+                        sendCount--;
+                    }
+                    DeleteProcessQ(arrDevice[0]);
                 }
 
                 SetStatusText("執行緒執行完成 " + arrDevice[0]);
