@@ -374,6 +374,25 @@ namespace Tests
         }
 
         [Fact]
+        public void StatusTickOutlivesAnUnreachableDatabase()
+        {
+            Open();
+            string db = Path.Combine(Radio.Folder, "BlueTooth.mdb");
+            File.Move(db, db + ".away");
+            Directory.CreateDirectory(db);
+            try
+            {
+                Click("tmrInfo_Tick");
+            }
+            finally
+            {
+                Directory.Delete(db);
+                File.Move(db + ".away", db);
+            }
+            Assert.StartsWith("Time Resent:", Status().Last());
+        }
+
+        [Fact]
         public void StopStopsTheService()
         {
             File.WriteAllText(media, "media");

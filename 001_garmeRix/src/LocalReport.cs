@@ -77,15 +77,20 @@ namespace garmeRix
             System.Data.OleDb.OleDbDataAdapter adapter = new System.Data.OleDb.OleDbDataAdapter(cmnd);
 
             // The table name given here must match DataMember below, or the grid binds to nothing.
-            adapter.Fill(dsData, "tb_Campaign");
+            try
+            {
+                adapter.Fill(dsData, "tb_Campaign");
+            }
+            finally
+            {
+                //強迫關閉連線 
+                Conn.Close();
+            }
 
             //顯示資料 
             dataGridView_SendList.AutoGenerateColumns = false;
             dataGridView_SendList.DataSource = dsData;
             dataGridView_SendList.DataMember = "tb_Campaign";
-
-            //強迫關閉連線 
-            Conn.Close();
 
         }
 
@@ -121,15 +126,20 @@ namespace garmeRix
             DataSet dsData = new DataSet();
             System.Data.OleDb.OleDbDataAdapter adapter = new System.Data.OleDb.OleDbDataAdapter(cmnd);
 
-            adapter.Fill(dsData, "tb_SendDetail");
+            try
+            {
+                adapter.Fill(dsData, "tb_SendDetail");
+            }
+            finally
+            {
+                //強迫關閉連線 
+                Conn.Close();
+            }
 
             //顯示資料 
             dataGridView_SendDetail.AutoGenerateColumns = false;
             dataGridView_SendDetail.DataSource = dsData;
             dataGridView_SendDetail.DataMember = "tb_SendDetail";
-
-            //強迫關閉連線 
-            Conn.Close();
 
             // The message text covers both the case where no sends were made and the case where
             // the details were already purged.

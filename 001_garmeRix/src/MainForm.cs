@@ -132,7 +132,10 @@ namespace garmeRix
         {
             if (e.Button == MouseButtons.Right)
             {
-                MessageBox.Show("請選取藍芽設備！");
+                if (DevicelistView.SelectedItems.Count == 0)
+                {
+                    MessageBox.Show("請選取藍芽設備！");
+                }
                 contextMenuStrip1.Show(sender as Control, e.X, e.Y);
             }
         }
@@ -466,7 +469,6 @@ namespace garmeRix
             OleDbConnection oledbConn2;
             oledbConn2 = new OleDbConnection();
             oledbConn2.ConnectionString = SysLib.ConnStr();
-            oledbConn2.Open();
 
             OleDbCommand oleDB;
             oleDB = new OleDbCommand();
@@ -476,6 +478,7 @@ namespace garmeRix
             oleDB.CommandType = CommandType.Text;
             try
             {
+                oledbConn2.Open();
                 OleDbDataReader DBResource = oleDB.ExecuteReader();
                 while (DBResource.Read())
                 {
@@ -715,10 +718,14 @@ namespace garmeRix
                                         
                                     }
                                 }
+                                DirectoryRK.Close();
                             }
                         }
+                        tmpRK.Close();
                     }
+                    localmachineEnumUSB.Close();
                 }
+                localmachine.Close();
             }
             catch (Exception ee)
             {
@@ -913,13 +920,12 @@ namespace garmeRix
                 return;
             }
 
-            
+            OleDbConnection oledbConn;
+            oledbConn = new OleDbConnection();
             try
             {
                 lock (dbLocking)
                 {
-                OleDbConnection oledbConn;
-                oledbConn = new OleDbConnection();
                 oledbConn.ConnectionString = SysLib.ConnStr();
                 oledbConn.Open();
 
@@ -1057,6 +1063,10 @@ namespace garmeRix
 
                 MessageBox.Show("Campaign insert/update  error:" + e.Message);
 
+            }
+            finally
+            {
+                oledbConn.Close();
             }
 
             
@@ -1313,6 +1323,8 @@ namespace garmeRix
                         MessageBox.Show("無網路代發行銷可發送，請選擇本店行銷");
                         WebCampaignCheckBox.Checked = false;
                         EnableToModifyCampaign();
+                        DBResource.Close();
+                        oledbConn2.Close();
                         return;
                     }
 
@@ -1349,7 +1361,7 @@ namespace garmeRix
             bt_SendStop.Enabled = true;
 
             //reset bluetooth info
-            bool BlueToothChanged = true;
+            bool BlueToothChanged = false;
 
             if (TitletextBox.Text != "")
             {
@@ -1500,7 +1512,7 @@ namespace garmeRix
 
 
             //Check Data
-            System.Text.RegularExpressions.Regex pinre = new System.Text.RegularExpressions.Regex(@"\d+");
+            System.Text.RegularExpressions.Regex pinre = new System.Text.RegularExpressions.Regex(@"^\d+$");
 
 
             if (RepeatradioButton.Checked && !pinre.IsMatch(RepeatMintextBox.Text))

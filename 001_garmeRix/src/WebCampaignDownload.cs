@@ -65,9 +65,8 @@ namespace garmeRix
             {
                 string thisBTMacID = BlueToothClassLibrary.SysLib.getBlueToothMacID();
                 string actMail = garmeRix.Properties.Settings.Default.SMSGO_ID.ToString();
-                // The adapter id and account are appended to the query string without URL
-                // encoding.
-                string urlStr = BlueToothClassLibrary.SysLib.DownloadWebCampaignUrl + "?BTMacID=" + thisBTMacID + "&Account=" + actMail;
+                // The adapter id and the URL-encoded account are appended to the query string.
+                string urlStr = BlueToothClassLibrary.SysLib.DownloadWebCampaignUrl + "?BTMacID=" + thisBTMacID + "&Account=" + Uri.EscapeDataString(actMail);
 
                 // An all-zero adapter address means no adapter is plugged in, so no request is
                 // sent at all.
@@ -198,8 +197,14 @@ namespace garmeRix
                                         cmdSql.CommandText = strSql;
                                         cmdSql.CommandType = System.Data.CommandType.Text;
 
-                                        cmdSql.ExecuteNonQuery();
-                                        conn.Close();
+                                        try
+                                        {
+                                            cmdSql.ExecuteNonQuery();
+                                        }
+                                        finally
+                                        {
+                                            conn.Close();
+                                        }
 
                                         ShowStatus("第" + index.ToString() + "筆下載成功");
                                     }
@@ -235,7 +240,7 @@ namespace garmeRix
                     {
                         ShowStatus("目前無資料可下載");
                     }
-
+                    response.Close();
 
                 }
                 else

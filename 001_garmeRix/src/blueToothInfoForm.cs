@@ -117,6 +117,7 @@ namespace garmeRix
             // throws, the exception is not caught here because it sits outside the try block.
             garmeRix.PublicClassSetting.getBlueToothInfoForWinService();
 
+            System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(ConnStr);
             try
             {
                 string BT_Name = "";
@@ -129,7 +130,6 @@ namespace garmeRix
                 string BT_Device = "";
                 string BT_Manufacture = "";
 
-                System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(ConnStr);
                 conn.Open();
 
                 System.Data.OleDb.OleDbCommand cmdSql = new System.Data.OleDb.OleDbCommand();
@@ -185,6 +185,10 @@ namespace garmeRix
             catch (Exception err)
             {
                 binfolistBox.Items.Add("偵測藍芽裝錯誤:" + err.Message);
+            }
+            finally
+            {
+                conn.Close();
             }
         }
     }
