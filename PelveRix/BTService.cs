@@ -1163,7 +1163,7 @@ namespace PelveRix
         }
 
 
-        #region libary function
+        #region library functions
 
         /// <summary>
         /// Every status line becomes its own row stamped with the database time. Database errors

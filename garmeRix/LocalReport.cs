@@ -51,14 +51,14 @@ namespace garmeRix
 
         private void LocalReport_Load(object sender, System.EventArgs e)
         {
-            InitalData();
+            InitialData();
         }
 
         /// <summary>
         /// Loads only local campaigns (in_web = 0), newest first. Web-downloaded rows are excluded
         /// because the download form inserts them with in_web = 1.
         /// </summary>
-        private void InitalData()
+        private void InitialData()
         {
             Conn = new System.Data.OleDb.OleDbConnection(ConnStr);
             Conn.Open();

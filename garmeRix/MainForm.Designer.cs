@@ -38,7 +38,7 @@ namespace garmeRix
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.minimum_ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
-            this.manaulToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.storeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.infoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.reportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -183,7 +183,7 @@ namespace garmeRix
             this.toolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.minimum_ToolStripMenuItem,
             this.toolStripSeparator6,
-            this.manaulToolStripMenuItem});
+            this.storeToolStripMenuItem});
             this.toolStripMenuItem1.Name = "toolStripMenuItem1";
             resources.ApplyResources(this.toolStripMenuItem1, "toolStripMenuItem1");
             // 
@@ -198,11 +198,11 @@ namespace garmeRix
             this.toolStripSeparator6.Name = "toolStripSeparator6";
             resources.ApplyResources(this.toolStripSeparator6, "toolStripSeparator6");
             // 
-            // manaulToolStripMenuItem
+            // storeToolStripMenuItem
             // 
-            this.manaulToolStripMenuItem.Name = "manaulToolStripMenuItem";
-            resources.ApplyResources(this.manaulToolStripMenuItem, "manaulToolStripMenuItem");
-            this.manaulToolStripMenuItem.Click += new System.EventHandler(this.storeToolStripMenuItem_Click);
+            this.storeToolStripMenuItem.Name = "storeToolStripMenuItem";
+            resources.ApplyResources(this.storeToolStripMenuItem, "storeToolStripMenuItem");
+            this.storeToolStripMenuItem.Click += new System.EventHandler(this.storeToolStripMenuItem_Click);
             // 
             // infoToolStripMenuItem
             // 
@@ -910,7 +910,7 @@ namespace garmeRix
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem manaulToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem storeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem infoToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem webOrderToolStripMenuItem;

@@ -48,7 +48,7 @@ namespace garmeRix
             else
             { BlueToothpictureBox.Image = garmeRix.Properties.Resources.bluetooth_gray; }
 
-            LoadLastestCampaign();
+            LoadLatestCampaign();
 
             showCampaign(0);
             showCampaign(1);
@@ -446,14 +446,14 @@ namespace garmeRix
             if (WebCampaignCheckBox.Checked)
             {
                 UnableToModifyCampaign();
-                LoadLastestWebCampaign(); 
+                LoadLatestWebCampaign(); 
                 
                 AlltabControl.SelectedTab = AlltabControl.TabPages["WebCampaignPage"];
             }
             else
             {
                 EnableToModifyCampaign();
-                LoadLastestCampaign();
+                LoadLatestCampaign();
                 AlltabControl.SelectedTab = AlltabControl.TabPages["CampaigntabPage"];
             }
         }
@@ -521,7 +521,7 @@ namespace garmeRix
                 OleDbCommand oleDB3;
                 oleDB3 = new OleDbCommand();
                 oleDB3.Connection = oledbConn2;
-                //get Beam Resault
+                //get Beam Result
                 oleDB3.CommandText = "select SentID, SentName, SentBlueID, StatusCode, tm_update from BeamResult where SentID > " + BluetoothBeamResultID + " order by SentID asc";
                 oleDB3.CommandType = CommandType.Text;
                 OleDbDataReader DBResource3 = oleDB3.ExecuteReader();
@@ -1095,7 +1095,7 @@ namespace garmeRix
             mediatextBox.Text = "";
         }
 
-        private void LoadLastestCampaign()
+        private void LoadLatestCampaign()
         {
             try
             {
@@ -1141,7 +1141,7 @@ namespace garmeRix
             }
 
         }
-        private void LoadLastestWebCampaign()
+        private void LoadLatestWebCampaign()
         {
             try
             {

@@ -37,7 +37,7 @@ namespace garmeRix
         /// The download runs synchronously inside Load, so the form is shown only after every
         /// campaign and file has been processed.
         /// </summary>
-        protected virtual void WebCampaignBownload_Load(object sender, System.EventArgs e)
+        protected virtual void WebCampaignDownload_Load(object sender, System.EventArgs e)
         {
             Control.CheckForIllegalCrossThreadCalls = false;
 
@@ -339,7 +339,7 @@ namespace garmeRix
             this.MinimizeBox = false;
             this.Name = "WebCampaignDownload";
             this.Text = "網路代發資料下載";
-            this.Load += new System.EventHandler(this.WebCampaignBownload_Load);
+            this.Load += new System.EventHandler(this.WebCampaignDownload_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

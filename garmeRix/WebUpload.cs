@@ -27,7 +27,7 @@ namespace garmeRix
             get { return ConfigurationManager.AppSettings["UploadWebCampaignUrl"] ?? "http://www.vendor.example/bluetooth/UploadWebCampaign.aspx"; }
         }
 
-        protected override void WebCampaignBownload_Load(object sender, System.EventArgs e)
+        protected override void WebCampaignDownload_Load(object sender, System.EventArgs e)
         {
             SendDataToServer();
         }
