@@ -391,9 +391,9 @@ namespace PelveRix
                                 AllChecked = true;
                                 for (i = 0; i < peers.Length; i++)
                                 {
-                                    bool IsForCondition = OneFileSentForCondition(peers[i].DeviceAddress.ToString().Trim(), peers[i].ClassOfDevice.Device.ToString().Trim());
+                                    bool skipDevice = OneFileSentForCondition(peers[i].DeviceAddress.ToString().Trim(), peers[i].ClassOfDevice.Device.ToString().Trim());
                                     {
-                                        if ((!IsForCondition) && (!ProcessQExist(peers[i].DeviceAddress.ToString().Trim())))
+                                        if ((!skipDevice) && (!ProcessQExist(peers[i].DeviceAddress.ToString().Trim())))
                                         {
                                             // Waits while more workers are counted than MaxThreads
                                             // allows. sendCount is changed only under thisLock.
@@ -511,7 +511,7 @@ namespace PelveRix
         {
             OleDbConnection conn = new OleDbConnection(SysLib.ConnStr());
             conn.Open();
-            bool resultok = false;
+            bool skipDevice = false;
 
             try
             {
@@ -525,8 +525,8 @@ namespace PelveRix
                 }
                 if (ds3.Tables["HUDA"].Rows.Count != 0)
                 {
-                    resultok = true;
-                    return resultok;
+                    skipDevice = true;
+                    return skipDevice;
                 }
 
 
@@ -554,13 +554,13 @@ namespace PelveRix
                         // below are not applied.
                         if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddMinutes(Convert.ToInt16(RepeatMinute.ToString())) >= DateTime.Now)
                         {
-                            resultok = true;
-                            return resultok;
+                            skipDevice = true;
+                            return skipDevice;
                         }
                         else
                         {
-                            resultok = false;
-                            return resultok;
+                            skipDevice = false;
+                            return skipDevice;
                         }
 
                     }
@@ -572,20 +572,20 @@ namespace PelveRix
                         // 1st blocks the device until noon on the 11th.
                         if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddDays(Convert.ToInt16(RepeatDay.ToString())) >= DateTime.Now)
                         {
-                            resultok = true;
-                            return resultok;
+                            skipDevice = true;
+                            return skipDevice;
                         }
                         else
                         {
-                            resultok = false;
-                            return resultok;
+                            skipDevice = false;
+                            return skipDevice;
                         }
 
                     }
                     // Without a repeat mode, a successful delivery blocks this device for the
                     // campaign as long as its BeamResult row exists.
-                    resultok = true;
-                    return resultok;
+                    skipDevice = true;
+                    return skipDevice;
                 }
 
 
@@ -607,44 +607,44 @@ namespace PelveRix
                         {
                             if (deviceclass == "CellPhone" | deviceclass == "SmartPhone")
                             {
-                                resultok = false;
+                                skipDevice = false;
                             }
                             else
                             {
-                                resultok = true;
+                                skipDevice = true;
                             }
                         }
                         else if (Condition.Trim() == "PDA")
                         {
                             if (deviceclass == "PdaComputer")
                             {
-                                resultok = false;
+                                skipDevice = false;
                             }
                             else
                             {
-                                resultok = true;
+                                skipDevice = true;
                             }
                         }
                         else if (Condition.Trim() == "NormalAndSmartAndPDA")
                         {
                             if (deviceclass == "CellPhone" | deviceclass == "SmartPhone" | deviceclass == "PdaComputer")
                             {
-                                resultok = false;
+                                skipDevice = false;
                             }
                             else
                             {
-                                resultok = true;
+                                skipDevice = true;
                             }
                         }
                         else if (Condition.Trim() == "All")
                         {
-                            resultok = false;
+                            skipDevice = false;
                         }
                         #endregion
                     }
                     else
                     {
-                        resultok = true;
+                        skipDevice = true;
                     }
                 }
                 //2.重送模式
@@ -697,60 +697,60 @@ namespace PelveRix
                                 {
                                     if (deviceclass == "CellPhone" | deviceclass == "SmartPhone")
                                     {
-                                        resultok = false;
+                                        skipDevice = false;
                                     }
                                     else
                                     {
-                                        resultok = true;
+                                        skipDevice = true;
                                     }
                                 }
                                 else if (Condition.Trim() == "PDA")
                                 {
                                     if (deviceclass == "PdaComputer")
                                     {
-                                        resultok = false;
+                                        skipDevice = false;
                                     }
                                     else
                                     {
-                                        resultok = true;
+                                        skipDevice = true;
                                     }
                                 }
                                 else if (Condition.Trim() == "NormalAndSmartAndPDA")
                                 {
                                     if (deviceclass == "CellPhone" | deviceclass == "SmartPhone" | deviceclass == "PdaComputer")
                                     {
-                                        resultok = false;
+                                        skipDevice = false;
                                     }
                                     else
                                     {
-                                        resultok = true;
+                                        skipDevice = true;
                                     }
                                 }
                                 else if (Condition.Trim() == "All")
                                 {
-                                    resultok = false;
+                                    skipDevice = false;
                                 }
                                 #endregion
 
                             }
                             else
                             {
-                                resultok = true;
+                                skipDevice = true;
                             }
                         }
                         else
                         {
-                            resultok = true;
+                            skipDevice = true;
                         }
                     }
                     else
                     {
-                        resultok = true;
+                        skipDevice = true;
                     }
                 }
                 conn.Close();
 
-                return resultok;
+                return skipDevice;
             }
             catch (Exception er)
             {
@@ -759,7 +759,7 @@ namespace PelveRix
                 // Any failure returns false, which lets the device through to sending. For
                 // example, a repeat value above 32767 makes Convert.ToInt16 throw and ends up
                 // here.
-                return resultok;
+                return skipDevice;
             }
             finally
             {

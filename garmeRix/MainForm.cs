@@ -313,12 +313,12 @@ namespace garmeRix
             ListViewItem lvitem = CampaignlistView.SelectedItems[0];
 
             ListViewItem.ListViewSubItemCollection subitem = lvitem.SubItems;
-            ListViewItem.ListViewSubItem subcname = subitem[5]; //get campaign id
+            ListViewItem.ListViewSubItem cidSubItem = subitem[5]; //get campaign id
 
 
             // Sub-item 5 is the "cid" column filled by showCampaign, and it must fit Int16.
-            int Vcid = Convert.ToInt16(subcname.Text.ToString());
-            LoadCampaign(Vcid);
+            int selectedCampaignID = Convert.ToInt16(cidSubItem.Text.ToString());
+            LoadCampaign(selectedCampaignID);
 
         }
 
@@ -686,13 +686,13 @@ namespace garmeRix
 
                                 if (keyValueLN != null)
                                 {
-                                    UTF8Encoding temp = new UTF8Encoding(true);
+                                    UTF8Encoding utf8 = new UTF8Encoding(true);
                                     // GetBytes does not emit the byte-order mark even though the
                                     // encoding was built with one. Passing a byte[] to SetValue
                                     // stores the name as a binary value.
-                                    byte[] ddd = temp.GetBytes(localName);
+                                    byte[] nameBytes = utf8.GetBytes(localName);
                                     
-                                    DirectoryRK.SetValue("Local Name", ddd);
+                                    DirectoryRK.SetValue("Local Name", nameBytes);
                                     // ok becomes true once any matching device gets the name, and
                                     // later devices may overwrite it too.
                                     ok = true;
@@ -708,12 +708,12 @@ namespace garmeRix
                                     {
                                         SetStatusText("Can not find Local Name for BT/Create one");
 
-                                        UTF8Encoding temp = new UTF8Encoding(true);
-                                        byte[] ddd = temp.GetBytes(localName);
+                                        UTF8Encoding utf8 = new UTF8Encoding(true);
+                                        byte[] nameBytes = utf8.GetBytes(localName);
                                         // This creates a subkey named "Local Name" and then sets a
                                         // value with the same name on the parent key.
                                         DirectoryRK.CreateSubKey("Local Name", RegistryKeyPermissionCheck.ReadWriteSubTree);
-                                        DirectoryRK.SetValue("Local Name", ddd);
+                                        DirectoryRK.SetValue("Local Name", nameBytes);
                                         ok = true;
                                         
                                     }
@@ -862,43 +862,43 @@ namespace garmeRix
                 OleDbDataAdapter DA = new OleDbDataAdapter();
                 DA = new OleDbDataAdapter("SELECT * from Campaign where in_web = " + in_web + " and in_finish = 0 order by tm_cdate desc", cnn);
 
-                ListView CL;
+                ListView campaignList;
                 if (in_web == 1)
                 {
-                    CL = WebCampaignlistView;
+                    campaignList = WebCampaignlistView;
                 }
                 else
                 {
-                    CL = CampaignlistView;
+                    campaignList = CampaignlistView;
                 }
 
                 DA.Fill(DS, "HUDA");
                 
-                CL.Items.Clear();
+                campaignList.Items.Clear();
                 for (int iRow = 0; iRow < DS.Tables["HUDA"].Rows.Count; iRow++)
                 {
 
 
-                    DataRow DD = DS.Tables["HUDA"].Rows[iRow];
-                    if (DD.RowState != DataRowState.Deleted)
+                    DataRow row = DS.Tables["HUDA"].Rows[iRow];
+                    if (row.RowState != DataRowState.Deleted)
                     {
                         // Create new item
-                        ListViewItem LL = new ListViewItem(DD["tx_title"].ToString());
-                        LL.SubItems.Add(DD["tx_mediaPath"].ToString());
-                        LL.SubItems.Add(string.Format("{0:d}", Convert.ToDateTime(DD["tm_start"].ToString())));
+                        ListViewItem item = new ListViewItem(row["tx_title"].ToString());
+                        item.SubItems.Add(row["tx_mediaPath"].ToString());
+                        item.SubItems.Add(string.Format("{0:d}", Convert.ToDateTime(row["tm_start"].ToString())));
                         
-                        LL.SubItems.Add(string.Format("{0:d}",Convert.ToDateTime(DD["tm_end"].ToString())));
-                        LL.SubItems.Add(string.Format("{0:u}", Convert.ToDateTime(DD["tm_cdate"].ToString())));
-                        LL.SubItems.Add(DD["in_cid"].ToString());
+                        item.SubItems.Add(string.Format("{0:d}",Convert.ToDateTime(row["tm_end"].ToString())));
+                        item.SubItems.Add(string.Format("{0:u}", Convert.ToDateTime(row["tm_cdate"].ToString())));
+                        item.SubItems.Add(row["in_cid"].ToString());
 
-                        LL.SubItems[0].Name = "CampaignTitle";
-                        LL.SubItems[1].Name = "MediaPath";
-                        LL.SubItems[2].Name = "StartDate";
-                        LL.SubItems[3].Name = "EndDate";
-                        LL.SubItems[4].Name = "Cdate";
-                        LL.SubItems[5].Name = "cid";
+                        item.SubItems[0].Name = "CampaignTitle";
+                        item.SubItems[1].Name = "MediaPath";
+                        item.SubItems[2].Name = "StartDate";
+                        item.SubItems[3].Name = "EndDate";
+                        item.SubItems[4].Name = "Cdate";
+                        item.SubItems[5].Name = "cid";
 
-                        CL.Items.Add(LL);
+                        campaignList.Items.Add(item);
                     }
                 }
                 cnn.Close();
@@ -1246,12 +1246,12 @@ namespace garmeRix
         private void DeleteCampaign(ListViewItem citem)
         {
                 ListViewItem.ListViewSubItemCollection subitem = citem.SubItems;
-                ListViewItem.ListViewSubItem subcname = subitem[5]; //get campaign id
+                ListViewItem.ListViewSubItem cidSubItem = subitem[5]; //get campaign id
 
 
-                int Vcid = Convert.ToInt16(subcname.Text.ToString());
+                int selectedCampaignID = Convert.ToInt16(cidSubItem.Text.ToString());
 
-                DeleteCampaign(Vcid);
+                DeleteCampaign(selectedCampaignID);
                 showCampaign(0);
         }
 
@@ -1512,16 +1512,16 @@ namespace garmeRix
 
 
             //Check Data
-            System.Text.RegularExpressions.Regex pinre = new System.Text.RegularExpressions.Regex(@"^\d+$");
+            System.Text.RegularExpressions.Regex wholeNumber = new System.Text.RegularExpressions.Regex(@"^\d+$");
 
 
-            if (RepeatradioButton.Checked && !pinre.IsMatch(RepeatMintextBox.Text))
+            if (RepeatradioButton.Checked && !wholeNumber.IsMatch(RepeatMintextBox.Text))
             {
                 MessageBox.Show("請輸入分鐘數");
                 RepeatMintextBox.Focus();
                 return false;
             }
-            if (RepeatDayradioButton.Checked && !pinre.IsMatch(RepeatDaytextBox.Text))
+            if (RepeatDayradioButton.Checked && !wholeNumber.IsMatch(RepeatDaytextBox.Text))
             {
                 MessageBox.Show("請輸入天數");
                 RepeatDaytextBox.Focus();

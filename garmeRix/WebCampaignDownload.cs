@@ -149,16 +149,16 @@ namespace garmeRix
                                         dtS = Convert.ToDateTime(Campaign_send_time_start);
                                         dtE = Convert.ToDateTime(Campaign_send_time_end);
 
-                                        string dD, dDe, dDt, dD2t;
+                                        string startDate, endDate, startHour, endHour;
 
                                         // Only the date part and the whole hour are kept. For
                                         // example, 2010/5/3 14:45 gives date "2010/05/03" and time
                                         // "14:00", so minutes are dropped.
-                                        dD = dtS.ToString("yyyy/MM/dd");
-                                        dDe = dtE.ToString("yyyy/MM/dd");
+                                        startDate = dtS.ToString("yyyy/MM/dd");
+                                        endDate = dtE.ToString("yyyy/MM/dd");
 
-                                        dDt = dtS.Hour.ToString() + ":00";
-                                        dD2t = dtE.Hour.ToString() + ":00";
+                                        startHour = dtS.Hour.ToString() + ":00";
+                                        endHour = dtE.Hour.ToString() + ":00";
 
                                         //-------------------------------------------
                                         //進行檔案下載
@@ -168,10 +168,10 @@ namespace garmeRix
                                         // campaigns whose files share a name write to the same
                                         // local path, and the later download overwrites the
                                         // earlier file.
-                                        string FilN = Path.GetFileName(Campaign_file_url);
+                                        string fileName = Path.GetFileName(Campaign_file_url);
 
                                         string DirPath = Application.StartupPath + "\\DownloadWebFile";
-                                        string LFilePath = DirPath + "\\" + FilN;
+                                        string LFilePath = DirPath + "\\" + fileName;
 
                                         if (!Directory.Exists(DirPath))
                                         {
@@ -184,7 +184,7 @@ namespace garmeRix
                                         client.DownloadFile(Campaign_file_url, LFilePath);
 
                                         //連結資料庫，開始寫入資料
-                                        string strSql = "insert into Campaign(tx_title,tx_mediaPath,tx_method,tm_start,tm_end,th_start,th_end,in_day,tm_cdate,in_min,in_web,in_web_cid) values('" + SqlText(Campaign_name) + "','" + SqlText(LFilePath) + "','" + SqlText(Campaign_send_type) + "','" + dD + "','" + dDe + "','" + dDt + "','" + dD2t + "','" + SqlText(Campaign_in_day) + "',Now(),'" + SqlText(Campaign_in_min) + "',1,'" + SqlText(Campaign_id) + "')";
+                                        string strSql = "insert into Campaign(tx_title,tx_mediaPath,tx_method,tm_start,tm_end,th_start,th_end,in_day,tm_cdate,in_min,in_web,in_web_cid) values('" + SqlText(Campaign_name) + "','" + SqlText(LFilePath) + "','" + SqlText(Campaign_send_type) + "','" + startDate + "','" + endDate + "','" + startHour + "','" + endHour + "','" + SqlText(Campaign_in_day) + "',Now(),'" + SqlText(Campaign_in_min) + "',1,'" + SqlText(Campaign_id) + "')";
 
 
                                         System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection();
