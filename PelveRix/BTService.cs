@@ -75,11 +75,11 @@ namespace PelveRix
             {
                 if (i == 0)
                 {
-                    ExecType = args[i].ToString();
+                    ExecType = args[i];
                 }
                 if (i == 1)
                 {
-                    CampaignID = args[i].ToString();
+                    CampaignID = args[i];
                 }
             }
             BlueToothCheck = new System.Timers.Timer();
@@ -221,7 +221,7 @@ namespace PelveRix
         {
             // Adapter presence is checked before registration, so with no adapter no registration
             // reason is reported.
-            if (SysLib.getBlueToothMacID().ToString().ToLower() == "000000000000")
+            if (SysLib.getBlueToothMacID().ToLower() == "000000000000")
             {
                 SetStatusText("找不到藍芽裝置，請先插上藍芽裝置");
                 return false;
@@ -281,7 +281,7 @@ namespace PelveRix
             {
                 if (primaryRadio.LocalAddress.ToString().ToLower() != "000000000000")
                 {
-                    SoftwareManufacturer = (primaryRadio.SoftwareManufacturer.ToString());
+                    SoftwareManufacturer = primaryRadio.SoftwareManufacturer.ToString();
                     //MicroSoft ON Vista & XP
                     if (SoftwareManufacturer.ToUpper().StartsWith("MICROSOFT"))
                     {
@@ -301,7 +301,7 @@ namespace PelveRix
                     // ProcessQExist skip those devices on every pass. They are cleared before the
                     // first inquiry.
                     ProReset.CommandText = "DELETE FROM BeamProcessQ where in_cid=?";
-                    ProReset.Parameters.AddWithValue("@in_cid", CampaignID.ToString());
+                    ProReset.Parameters.AddWithValue("@in_cid", CampaignID);
                     lock (dbLocking)
                     {
                         ProReset.ExecuteNonQuery();
@@ -552,7 +552,7 @@ namespace PelveRix
                         // 10:00 with 10 minutes is skipped until 10:10 and eligible afterwards.
                         // Once eligible it returns at once, so the count and one-minute checks
                         // below are not applied.
-                        if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddMinutes(Convert.ToInt16(RepeatMinute.ToString())) >= DateTime.Now)
+                        if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddMinutes(Convert.ToInt16(RepeatMinute)) >= DateTime.Now)
                         {
                             skipDevice = true;
                             return skipDevice;
@@ -570,7 +570,7 @@ namespace PelveRix
 
                         // This is the same rule in days. With 10 days, a success at noon on the
                         // 1st blocks the device until noon on the 11th.
-                        if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddDays(Convert.ToInt16(RepeatDay.ToString())) >= DateTime.Now)
+                        if (Convert.ToDateTime(ds.Tables["HUDA"].Rows[0]["tm_update"]).AddDays(Convert.ToInt16(RepeatDay)) >= DateTime.Now)
                         {
                             skipDevice = true;
                             return skipDevice;
@@ -914,7 +914,7 @@ namespace PelveRix
 
         private void killblockthread()
         {
-            int killthreadindex = Convert.ToInt16(Thread.CurrentThread.Name.ToString());
+            int killthreadindex = Convert.ToInt16(Thread.CurrentThread.Name);
             // The slot index comes from the helper's own thread name. Join with a 10 000 ms limit
             // only waits; a worker still busy after that keeps running.
             ProcThread[killthreadindex].Join(10000);
@@ -957,11 +957,10 @@ namespace PelveRix
             ObexWebResponse response = null;
             string[] arrDevice = null;
             System.DateTime time;
-            time = new System.DateTime();
             Regex Reg = new Regex(boundary);
             // The boundary contains no regex metacharacters, so Regex.Split cuts on it literally.
             // The slot number is field 6 because it is appended last.
-            arrDevice = Reg.Split(Thread.CurrentThread.Name.ToString());
+            arrDevice = Reg.Split(Thread.CurrentThread.Name);
 
             //arrDevice(0)  :DeviceAddress
             //arrDevice(1)  :DeviceName
@@ -1003,12 +1002,12 @@ namespace PelveRix
                     Uri uri;
                     ObexWebRequest request;
                     TimeSpan tss;
-                    SetStatusText("Uri: " + "obex-push://" + arrDevice[0] + "/" + this.mycampaignTitle.ToString() + Path.GetExtension(fileName));
+                    SetStatusText("Uri: " + "obex-push://" + arrDevice[0] + "/" + this.mycampaignTitle + Path.GetExtension(fileName));
                     try
                     {
                         // The remote device receives the campaign title with the media file's
                         // extension. For example, title "Promo" with "clip.3gp" gives "Promo.3gp".
-                        uri = new Uri("obex-push://" + arrDevice[0] + "/" + this.mycampaignTitle.ToString() + Path.GetExtension(fileName));
+                        uri = new Uri("obex-push://" + arrDevice[0] + "/" + this.mycampaignTitle + Path.GetExtension(fileName));
                         request = new ObexWebRequest(uri);
                         request.ReadFile(fileName);
 

@@ -105,22 +105,22 @@ namespace garmeRix
         }
         private void DefaultButton_Click(object sender, EventArgs e)
         {
-            TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign.ToString();
+            TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign;
             StartdateTimePicker.Value = System.DateTime.Now.Date;
             StartTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartTime;
             EnddateTimePicker.Value = System.DateTime.Now.AddDays(7).Date;
             EndTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEndTime;
             RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
-            if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "once")
+            if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "once")
             {
                 OnceradioButton.Checked = true;
             }
-            if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "repeat")
+            if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "repeat")
             {
                 RepeatradioButton.Checked = true;
                 RepeatMintextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatMin.ToString();
             }
-            if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "repeatday")
+            if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "repeatday")
             {
                 RepeatDayradioButton.Checked = true;
                 RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
@@ -178,23 +178,23 @@ namespace garmeRix
             {
                 
                 CampaignID = StoreInfo.CampaignID;
-                TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign.ToString();
+                TitletextBox.Text = garmeRix.Properties.Settings.Default.DefaultCampaign;
                 StartdateTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartDate.Date;
                 StartTimePicker.Value = garmeRix.Properties.Settings.Default.StoreStartTime;
                 EnddateTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEnddate.Date;
                 EndTimePicker.Value = garmeRix.Properties.Settings.Default.StoreEndTime;
 
                 RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
-                if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "once")
+                if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "once")
                 {
                     OnceradioButton.Checked = true;
                 }
-                if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "repeat")
+                if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "repeat")
                 {
                     RepeatradioButton.Checked = true;
                     RepeatMintextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatMin.ToString();
                 }
-                if (garmeRix.Properties.Settings.Default.StoreMethd.ToString().ToLower().Trim() == "repeatday")
+                if (garmeRix.Properties.Settings.Default.StoreMethd.ToLower().Trim() == "repeatday")
                 {
                     RepeatDayradioButton.Checked = true;
                     RepeatDaytextBox.Text = garmeRix.Properties.Settings.Default.StoreRepeatDay.ToString();
@@ -317,7 +317,7 @@ namespace garmeRix
 
 
             // Sub-item 5 is the "cid" column filled by showCampaign, and it must fit Int16.
-            int selectedCampaignID = Convert.ToInt16(cidSubItem.Text.ToString());
+            int selectedCampaignID = Convert.ToInt16(cidSubItem.Text);
             LoadCampaign(selectedCampaignID);
 
         }
@@ -859,8 +859,7 @@ namespace garmeRix
 
                 DataSet DS = new DataSet();
 
-                OleDbDataAdapter DA = new OleDbDataAdapter();
-                DA = new OleDbDataAdapter("SELECT * from Campaign where in_web = " + in_web + " and in_finish = 0 order by tm_cdate desc", cnn);
+                OleDbDataAdapter DA = new OleDbDataAdapter("SELECT * from Campaign where in_web = " + in_web + " and in_finish = 0 order by tm_cdate desc", cnn);
 
                 ListView campaignList;
                 if (in_web == 1)
@@ -929,8 +928,7 @@ namespace garmeRix
                 oledbConn.ConnectionString = SysLib.ConnStr();
                 oledbConn.Open();
 
-                string SqlMethod = "";
-                SqlMethod = "once";
+                string SqlMethod = "once";
                 if (RepeatradioButton.Checked)
                 {
                     SqlMethod = "repeat";
@@ -994,9 +992,9 @@ namespace garmeRix
                                 ")";
                     // Dates, times and numbers are passed as control text, so the database
                     // converts them using the current culture.
-                    DB.Parameters.AddWithValue("@tx_title", TitletextBox.Text.ToString());
+                    DB.Parameters.AddWithValue("@tx_title", TitletextBox.Text);
                     DB.Parameters.AddWithValue("@tx_mediaPath", mediatextBox.Text);
-                    DB.Parameters.AddWithValue("@tx_method", SqlMethod.ToString());
+                    DB.Parameters.AddWithValue("@tx_method", SqlMethod);
                     DB.Parameters.AddWithValue("@tm_start", StartdateTimePicker.Text);
                     DB.Parameters.AddWithValue("@tm_end", EnddateTimePicker.Text);
                     DB.Parameters.AddWithValue("@th_start", StartTimePicker.Text);
@@ -1042,9 +1040,9 @@ namespace garmeRix
                                 ", in_min=?" + 
 
                                 " where in_cid=" + CampaignID;
-                    DB.Parameters.AddWithValue("@tx_title", TitletextBox.Text.ToString());
+                    DB.Parameters.AddWithValue("@tx_title", TitletextBox.Text);
                     DB.Parameters.AddWithValue("@tx_mediaPath", mediatextBox.Text);
-                    DB.Parameters.AddWithValue("@tx_method", SqlMethod.ToString());
+                    DB.Parameters.AddWithValue("@tx_method", SqlMethod);
                     DB.Parameters.AddWithValue("@tm_start", StartdateTimePicker.Text);
                     DB.Parameters.AddWithValue("@tm_end", EnddateTimePicker.Text);
                     DB.Parameters.AddWithValue("@th_start", StartTimePicker.Text);
@@ -1203,7 +1201,7 @@ namespace garmeRix
                     if (DBResource.Read())
                     {
 
-                        TitletextBox.Text = DBResource["tx_title"].ToString(); ;
+                        TitletextBox.Text = DBResource["tx_title"].ToString();
 
                         StartdateTimePicker.Value = Convert.ToDateTime(DBResource["tm_start"]).Date;
                         StartTimePicker.Value = Convert.ToDateTime(DBResource["th_start"]);
@@ -1249,7 +1247,7 @@ namespace garmeRix
                 ListViewItem.ListViewSubItem cidSubItem = subitem[5]; //get campaign id
 
 
-                int selectedCampaignID = Convert.ToInt16(cidSubItem.Text.ToString());
+                int selectedCampaignID = Convert.ToInt16(cidSubItem.Text);
 
                 DeleteCampaign(selectedCampaignID);
                 showCampaign(0);
@@ -1378,14 +1376,14 @@ namespace garmeRix
                     BlueToothChanged = true;
                 }
 
-                mycampaignTitle = TitletextBox.Text.ToString();
+                mycampaignTitle = TitletextBox.Text;
 
             }
             else
             {
                 // With an empty title the adapter name is left as it is, and the default campaign
                 // text is only remembered.
-                mycampaignTitle = garmeRix.Properties.Settings.Default.DefaultCampaign.ToString();
+                mycampaignTitle = garmeRix.Properties.Settings.Default.DefaultCampaign;
             }
 
 
@@ -1742,17 +1740,10 @@ namespace garmeRix
 
             }
             
-            {
-
-
-                // The upload runs on a separate thread so form loading is not held up. Any error
-                // it raises is swallowed.
-                ThreadStart job = new ThreadStart(autoUploadWebData);
-                
-                
-                Thread thread = new Thread(job);
-                thread.Start();
-            }
+            // The upload runs on a separate thread so form loading is not held up. Any error
+            // it raises is swallowed.
+            Thread thread = new Thread(autoUploadWebData);
+            thread.Start();
             
 
         }

@@ -64,7 +64,7 @@ namespace garmeRix
             try
             {
                 string thisBTMacID = BlueToothClassLibrary.SysLib.getBlueToothMacID();
-                string actMail = garmeRix.Properties.Settings.Default.SMSGO_ID.ToString();
+                string actMail = garmeRix.Properties.Settings.Default.SMSGO_ID;
                 // The adapter id and the URL-encoded account are appended to the query string.
                 string urlStr = BlueToothClassLibrary.SysLib.DownloadWebCampaignUrl + "?BTMacID=" + thisBTMacID + "&Account=" + Uri.EscapeDataString(actMail);
 
