@@ -17,7 +17,7 @@ namespace Tests
     {
         protected const string ShopRadio = "radio,0010C6A1B2C3,ShopRadio,Microsoft";
         protected MainForm form;
-        private Thread loop;
+        private bool running;
         protected readonly string media = Path.Combine(Radio.Folder, "clip.3gp");
 
         protected ProgramTests()
@@ -36,10 +36,9 @@ namespace Tests
         {
             Ui.Dialog = null;
             new ServiceController("DorlerexBlueTooth").WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
-            if (loop != null)
+            if (running)
             {
-                form.Invoke((MethodInvoker)form.Close);
-                loop.Join();
+                Ui.Stop(form);
             }
             else if (form != null)
             {
@@ -62,16 +61,14 @@ namespace Tests
         protected void Run()
         {
             ManualResetEvent loaded = new ManualResetEvent(false);
-            loop = new Thread(() =>
+            running = true;
+            Ui.Start(() =>
             {
                 form = new MainForm();
                 form.Load += (s, e) => loaded.Set();
-                Application.Run(form);
+                return form;
             });
-            loop.SetApartmentState(ApartmentState.STA);
-            loop.IsBackground = true;
-            loop.Start();
-            loaded.WaitOne();
+            Ui.Wait(loaded);
         }
 
         protected T Get<T>(string field)
@@ -212,9 +209,9 @@ namespace Tests
             Assert.True(Ui.WaitFor(() => !form.Visible && Get<NotifyIcon>("notifyIcon2").Visible));
             Assert.True(Ui.WaitFor(Idle));
             Assert.Single(Status(), "重新啟動藍芽SmsgoBlueTooth服務完成");
-            form.Invoke((MethodInvoker)(() => Private.Get<ToolStripMenuItem>(form, "icon_displayform").PerformClick()));
+            Ui.Run(() => Get<ToolStripMenuItem>("icon_displayform").PerformClick());
             Thread.Sleep(2000);
-            Assert.True(form.Invoke((Func<bool>)(() => form.Visible && !Private.Get<NotifyIcon>(form, "notifyIcon2").Visible)) is true);
+            Assert.True(Ui.Run(() => form.Visible && !Get<NotifyIcon>("notifyIcon2").Visible));
         }
 
         [Fact]
