@@ -82,7 +82,7 @@ namespace Tests
                 WaitHandle.WaitAny(new[] { signal, Ended });
                 if (!signal.WaitOne(0))
                 {
-                    throw Failure != null ? new Exception("On the UI thread: " + Failure.Message, Failure) : new Exception("The UI thread has ended.");
+                    throw Failure != null ? OnUiThread(Failure) : new Exception("The UI thread has ended.");
                 }
             }
         }
@@ -119,11 +119,14 @@ namespace Tests
             }
             try
             {
-                Run(main.Close);
+                if (!program.Ended.WaitOne(0))
+                {
+                    Run(main.Close);
+                }
                 program.Ended.WaitOne();
                 if (program.Failure != null)
                 {
-                    throw new Exception("On the UI thread: " + program.Failure.Message, program.Failure);
+                    throw OnUiThread(program.Failure);
                 }
             }
             finally
@@ -153,6 +156,11 @@ namespace Tests
                 }
                 return tests;
             }
+        }
+
+        static Exception OnUiThread(Exception error)
+        {
+            return new Exception("On the UI thread: " + error.Message, error);
         }
 
         static void Answer()
@@ -195,7 +203,7 @@ namespace Tests
             }
             if (error != null)
             {
-                throw new Exception("On the UI thread: " + error.Message, error);
+                throw OnUiThread(error);
             }
             return result;
         }
