@@ -119,10 +119,7 @@ namespace Tests
             }
             try
             {
-                if (!program.Ended.WaitOne(0))
-                {
-                    Run(main.Close);
-                }
+                Run(main.Close);
                 program.Ended.WaitOne();
                 if (program.Failure != null)
                 {
